@@ -1,0 +1,5 @@
+public enum ZoomType
+{
+    In,
+    Out
+}
