@@ -15,9 +15,10 @@ public class RoverTrigger : Trigger
 
     public void Move()
     {
-        // The return takes 5 s, and the coroutine waits the same 5 s before detaching charge2.
+        // The return takes 5 s, and the coroutine waits the same 5 s before detaching charge2. This
+        // trigger destroyed itself when it fired, so the wait runs on GameManager.
         transform.DOMoveZ(0, 5);
-        StartCoroutine(SetParent());
+        MonoSingleton<GameManager>.Instance.StartCoroutine(SetParent());
     }
 
     IEnumerator SetParent()
