@@ -139,8 +139,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Colliders() =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
+        static IEnumerable<Collider> Colliders() => Engine.OnActiveObjects<Collider>().Where(c => c.enabled).ToList();
 
         /// <summary>The ray goes down: it hits the highest solid box top below its origin.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
