@@ -42,7 +42,7 @@ public class LabbyUIManager : MonoBehaviour
 
     /// <summary>
     /// The first finger's id is saved on a one-touch Began and the second on a two-touch Began.
-    /// Those ids are then passed to GetTouch as indices.
+    /// A pinch is measured between the two touches down, whatever their ids.
     /// </summary>
     private void TouchDispose(Touch touch)
     {
@@ -59,7 +59,7 @@ public class LabbyUIManager : MonoBehaviour
                 singleTouchIndex = touch.fingerId;
             }
         }
-        else if (touch.phase == TouchPhase.Moved)
+        else if (touch.phase == TouchPhase.Moved && Input.touchCount == 2)
         {
             // Pinch thresholds are relative. From a start of 100 px, spreading past 150 steps
             // forward and closing under about 66.7 steps back. The baseline then resets, so one
@@ -103,7 +103,7 @@ public class LabbyUIManager : MonoBehaviour
     private float GetDoubleTouchDistance()
     {
 
-        return Vector2.Distance(Input.GetTouch(singleTouchIndex).position, Input.GetTouch(doubleTouchIndex).position);
+        return Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
     }
 
     private void OnQuitGame(GameObject go)

@@ -171,7 +171,7 @@ public class TouchControl : MonoBehaviour
     private float GetDoubleTouchDistance()
     {
       
-        return Vector2.Distance(Input.GetTouch(singleTouchIndex).position,Input.GetTouch(doubleTouchIndex).position);
+        return Vector2.Distance(Input.GetTouch(0).position,Input.GetTouch(1).position);
     }
 
     /// <summary>

@@ -89,12 +89,12 @@ public class GameTests
         Host.Frame(Finger(TouchPhase.Ended, x, y));
     }
 
-    // Two fingers 100 px apart move to `to` px apart and lift.
-    static void Pinch(float to)
+    // Two fingers (ids `first` and the next) 100 px apart move to `to` px apart and lift.
+    static void Pinch(float to, int first = 0)
     {
-        Host.Frame(Finger(TouchPhase.Began, 500, 960), Finger(TouchPhase.Began, 600, 960, 1));
-        Host.Frame(Finger(TouchPhase.Moved, 550 - to / 2, 960), Finger(TouchPhase.Moved, 550 + to / 2, 960, 1));
-        Host.Frame(Finger(TouchPhase.Ended, 550 - to / 2, 960), Finger(TouchPhase.Ended, 550 + to / 2, 960, 1));
+        Host.Frame(Finger(TouchPhase.Began, 500, 960, first), Finger(TouchPhase.Began, 600, 960, first + 1));
+        Host.Frame(Finger(TouchPhase.Moved, 550 - to / 2, 960, first), Finger(TouchPhase.Moved, 550 + to / 2, 960, first + 1));
+        Host.Frame(Finger(TouchPhase.Ended, 550 - to / 2, 960, first), Finger(TouchPhase.Ended, 550 + to / 2, 960, first + 1));
     }
 
     static GameManager Manager()
@@ -205,6 +205,14 @@ public class GameTests
         Assert.DoesNotContain("Error2", Printed());
         Pinch(160);
         Assert.Contains("play Error2", Printed());
+
+        // Finger ids need not be 0 and 1, and the finger left down after a pinch moves alone without paging.
+        Pinch(60, 1);
+        Assert.Contains("play Shrink", Printed());
+        Host.Frame(Finger(TouchPhase.Began, 500, 960), Finger(TouchPhase.Began, 600, 960, 1));
+        Host.Frame(Finger(TouchPhase.Stationary, 500, 960), Finger(TouchPhase.Ended, 600, 960, 1));
+        Host.Frame(Finger(TouchPhase.Moved, 200, 960));
+        Assert.Equal("", Printed());
     }
 
     [Fact]
@@ -267,7 +275,7 @@ public class GameTests
         Assert.Equal(2, pillar.currentSize);
         Assert.Contains("play Error2", Printed());
         Pinch(60);
-        Pinch(60);
+        Pinch(60, 2); // finger ids past the touch count
         Assert.Equal(0, pillar.currentSize);
         Assert.Contains("play Shrink", Printed());
         Pinch(60);
