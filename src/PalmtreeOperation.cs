@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PalmtreeOperation : Operation
 {
-    bool isPlayer;
+    bool isPlay;
     public Transform water;
     public Transform leafes;
     public ParticleSystem vapour;
@@ -11,7 +11,7 @@ public class PalmtreeOperation : Operation
     {
         Zoom(zoomType);
         // Steam and the falling water trigger once, on the first shrink to size 0.
-        if (isPlayer==false)
+        if (isPlay==false)
         {
             if (zoomType == ZoomType.Out && currentSize == 0)
             {
@@ -19,7 +19,7 @@ public class PalmtreeOperation : Operation
                 water.DOMoveY(1.7f, 3.6f);
                 vapour.Play();
                 MonoSingleton<AudioController>.Instance.AudioPlay("SizzlingWater", "SizzlingWater");
-                isPlayer = true;
+                isPlay = true;
             }
         }
     }
