@@ -41,7 +41,7 @@ public class GeneratorOperation : Operation
     /// The third call shakes the generator, lowers the stone and plays its sound; later calls do
     /// nothing more.
     /// </summary>
-    public void OnStartGeenerator()
+    public void OnStartGenerator()
     {
         battery++;
         if (battery==3)

@@ -9,7 +9,7 @@ public class GeneratorTrigger : Trigger
     /// </summary>
     public override void OnDispose()
     {
-        generatorOperation.OnStartGeenerator();
+        generatorOperation.OnStartGenerator();
         AudioController.Instance.AudioPlay("Correct" , "CorrectSound");
 		 Debug.Log("放置电池");
     }
