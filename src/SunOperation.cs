@@ -37,7 +37,7 @@ public class SunOperation : Operation
             groundCubeTra.DOMoveY(0, 2);
 
             foreach (var item in terrains)
-                ((MeshRenderer)item).material.mainTexture = terrainTexture[0];
+                item.material.mainTexture = terrainTexture[0];
 
             // The tint is given in 0–255 units, e.g. 101/255 ≈ 0.40.
             floorMesh.material.SetColor("_Color", new Color(101.0f / 255.0f, 101.0f / 255.0f, 79.0f / 255.0f));
@@ -72,7 +72,7 @@ public class SunOperation : Operation
                     item.transform.GetChild(0).GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(1, 106.0f / 255.0f, 0));
             }
             foreach (var item in terrains)
-                ((MeshRenderer)item).material.mainTexture = terrainTexture[1];
+                item.material.mainTexture = terrainTexture[1];
 
             floorMesh.material.SetColor("_Color", new Color(114.0f / 255.0f , 87.0f / 255.0f , 57.0f / 255.0f));
      
@@ -87,7 +87,7 @@ public class SunOperation : Operation
             groundCubeTra.DOMoveY(0, 2);
 
             foreach (var item in terrains)
-                ((MeshRenderer)item).material.mainTexture = terrainTexture[2];
+                item.material.mainTexture = terrainTexture[2];
 
             floorMesh.material.SetColor("_Color", new Color(145.0f / 255.0f, 145.0f / 255.0f, 145.0f / 255.0f));
 
